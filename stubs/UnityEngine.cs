@@ -20,7 +20,7 @@ namespace UnityEngine
   {
     private readonly List<Component> _components = new();
 
-    public GameObject(string name = null)
+    public GameObject(string name)
     {
       this.name = name;
       transform = AddComponent<Transform>();
